@@ -99,9 +99,11 @@ public static class Programa {
 		Enviar("Update");
 		Enviar("LateUpdate");
 		// Stands in for the break clip's event.
-		foreach (GameObject g in Escena.objetos.ToList())
-			if (g.GetComponent<Animator>() && g.GetComponent<Animator>().GetBool("Romper"))
+		foreach (GameObject g in Escena.objetos.ToList()) {
+			Animator anim = g.GetComponent<Animator>();
+			if (anim && anim.GetBool("Romper"))
 				g.SendMessage("Destroy");
+		}
 		if (Application.pedido)
 			Nivel(Application.loadedLevel);
 	}

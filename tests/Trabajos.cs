@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,9 +29,7 @@ public class Trabajos {
 
 	// Walks right until x.
 	static void Hasta(float x, params string[] mas) {
-		string[] nombres = new string[mas.Length + 1];
-		nombres[0] = "RightArrow";
-		mas.CopyTo(nombres, 1);
+		string[] nombres = mas.Prepend("RightArrow").ToArray();
 		for (int i = 0; i < 3000 && Pos.x < x; i++)
 			Programa.Frame(nombres);
 	}
