@@ -10,6 +10,8 @@ public static class Programa {
 
 	const int capaSuelo = 8;
 	const int capaAgua = 4;
+	// Fixed steps in each frame; Unity runs none in a frame shorter than the step.
+	public static int pasosFijos = 1;
 
 	public static void Main() {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -94,8 +96,10 @@ public static class Programa {
 	// One frame in Unity's order, holding these keys and buttons.
 	public static void Frame(params string[] nombres) {
 		Input.Sostener(nombres);
-		Enviar("FixedUpdate");
-		Physics2D.Simulate(0.02f);
+		for (int i = 0; i < pasosFijos; i++) {
+			Enviar("FixedUpdate");
+			Physics2D.Simulate(0.02f);
+		}
 		Enviar("Update");
 		Enviar("LateUpdate");
 		// Stands in for the break clip's event.

@@ -13,6 +13,7 @@ public class PlayerController : MonoBehaviour
     public float ladderspeed;
     int jumpForce = 250;
     public bool accionado = false;
+    bool pasoFijo = false;
     const int _BichiBasico = 0;
     const int _BichiSalto = 1;
     const int _BichiEscalador = 2;
@@ -41,6 +42,7 @@ public class PlayerController : MonoBehaviour
 
     void FixedUpdate()
     {
+        pasoFijo = true;
         // Uses Time.deltaTime inside FixedUpdate, which returns the fixed step there.
         float moveHorizontal = Input.GetAxis("Horizontal") * speed * Time.deltaTime;
         // Multiplied by direccion because the rotated transform flips local x when facing left.
@@ -101,9 +103,11 @@ public class PlayerController : MonoBehaviour
 	void Update () {
 
         if (Input.GetButtonDown("Fire1")) {
-            // True for only the frame Fire1 goes down; Teleport and digging read it.
+            // True from the frame Fire1 goes down until a physics step has run; Teleport and
+            // digging read it there.
             accionado = true;
-        } else {
+            pasoFijo = false;
+        } else if (pasoFijo) {
             accionado = false;
         }
 
@@ -345,8 +349,8 @@ public class PlayerController : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D other)
     {
-        // accionado holds for only one frame, so the block breaks only on the Fire1 press while
-        // inside it.
+        // accionado holds only until the physics step after the Fire1 press, so the block breaks
+        // only on that press while inside it.
         if (other.gameObject.layer == 12 && bichi == _BichiExcavador && accionado== true)
         {
             Animator otro = other.gameObject.GetComponent<Animator>();

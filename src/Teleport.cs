@@ -21,7 +21,7 @@ public class Teleport : MonoBehaviour {
 		// null.
 		if (other.tag == "Player") {
 			playernfo = other.GetComponent<PlayerController>();
-			// Checked every frame while inside, so the Fire1 press frame decides it.
+			// Checked every physics step inside, so the step after the Fire1 press decides it.
 			if (playernfo.accionado == true){
 				// destinoTele is not used; the target is the destination object's position.
 				other.gameObject.transform.position = objectDestino.transform.position;

@@ -232,7 +232,12 @@ public class Trabajos {
 		Jugar(2, "Fire1");
 		Assert.NotNull(GameObject.Find("Bloque"));
 		Programa.Frame("Alpha7");
-		string log = Log(() => Jugar(2, "Fire1"));
+		// The press holds until a physics step, even past a frame with none.
+		Programa.Frame("Fire1");
+		Programa.pasosFijos = 0;
+		Programa.Frame("Fire1");
+		Programa.pasosFijos = 1;
+		string log = Log(() => Jugar(1, "Fire1"));
 		Assert.Contains("BOOM", log);
 		Assert.True(Anim("Player").GetBool("Excavador"));
 		Assert.Null(GameObject.Find("Bloque"));
