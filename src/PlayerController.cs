@@ -198,37 +198,37 @@ public class PlayerController : MonoBehaviour
 
 
         //CAMBIAR BICHIS CON TECLADO
-        if (Input.GetKey(KeyCode.Alpha1))
+        if (Input.GetKeyDown(KeyCode.Alpha1))
         {
             if (bichisActivos[_BichiBasico])
                 cambiarBichis(_BichiBasico);
         }
-        if (Input.GetKey(KeyCode.Alpha2))
+        if (Input.GetKeyDown(KeyCode.Alpha2))
         {
             if (bichisActivos[_BichiSalto])
                 cambiarBichis(_BichiSalto);
         }
-        if (Input.GetKey(KeyCode.Alpha3))
+        if (Input.GetKeyDown(KeyCode.Alpha3))
         {
             if (bichisActivos[_BichiEscalador])
                 cambiarBichis(_BichiEscalador);
         }
-        if (Input.GetKey(KeyCode.Alpha4))
+        if (Input.GetKeyDown(KeyCode.Alpha4))
         {
             if (bichisActivos[_BichiChiqui])
                 cambiarBichis(_BichiChiqui);
         }
-        if (Input.GetKey(KeyCode.Alpha5))
+        if (Input.GetKeyDown(KeyCode.Alpha5))
         {
             if (bichisActivos[_BichiGlider])
                 cambiarBichis(_BichiGlider);
         }
-        if (Input.GetKey(KeyCode.Alpha6))
+        if (Input.GetKeyDown(KeyCode.Alpha6))
         {
             if (bichisActivos[_BichiNadador])
                 cambiarBichis(_BichiNadador);
         }
-        if (Input.GetKey(KeyCode.Alpha7))
+        if (Input.GetKeyDown(KeyCode.Alpha7))
         {
             if (bichisActivos[_BichiExcavador])
                 cambiarBichis(_BichiExcavador);
