@@ -73,7 +73,7 @@ public class PlayerController : MonoBehaviour
         Vector2 pos = new Vector2(this.gameObject.transform.position.x - 0.15f, this.gameObject.transform.position.y - 0.325f + 0.075f);
         Vector2 pos2 = new Vector2(this.gameObject.transform.position.x + 0.15f, this.gameObject.transform.position.y - 0.325f - 0.075f);
 
-        if (bichi != 5)
+        if (bichi != _BichiNadador)
         {
             onGround = Physics2D.OverlapArea(pos, pos2, mask[0]);
         } else
@@ -160,7 +160,7 @@ public class PlayerController : MonoBehaviour
             int actual = bichi - 1;
             if (actual < 0)
             {
-                actual = 6;
+                actual = _BichiExcavador;
             }
             while (!bichisActivos[actual])
             {
@@ -180,16 +180,16 @@ public class PlayerController : MonoBehaviour
             delay = true;
 
             int actual = bichi + 1;
-            if (actual > 6)
+            if (actual > _BichiExcavador)
             {
-                actual = 0;
+                actual = _BichiBasico;
             }
             while (!bichisActivos[actual])
             {
                 actual++;
-                if (actual > 6)
+                if (actual > _BichiExcavador)
                 {
-                    actual = 0;
+                    actual = _BichiBasico;
                 }
             }
             cambiarBichis(actual);
