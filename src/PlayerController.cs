@@ -310,8 +310,7 @@ public class PlayerController : MonoBehaviour
 
         if (other.tag == "Elevador")
         {
-            Animator anim = other.GetComponent<Animator>();
-            anim.SetBool("subir", true);
+            other.GetComponent<Animator>().SetBool("subir", true);
         }
 
 		// Pickups are matched by object name, so renaming them in the scene breaks unlocking.
@@ -376,8 +375,7 @@ public class PlayerController : MonoBehaviour
 
         if (other.tag == "Elevador")
         {
-            Animator anim = other.GetComponent<Animator>();
-            anim.SetBool("subir", false);
+            other.GetComponent<Animator>().SetBool("subir", false);
         }
     }
 
