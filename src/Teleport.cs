@@ -16,13 +16,12 @@ public class Teleport : MonoBehaviour {
 	}
 
 	void OnTriggerStay2D(Collider2D other){
-		PlayerController playernfo;
 		// Needs the "Player" tag and a PlayerController on the same object, or GetComponent gives
 		// null.
 		if (other.tag == "Player") {
-			playernfo = other.GetComponent<PlayerController>();
+			PlayerController playerController = other.GetComponent<PlayerController>();
 			// Checked every physics step inside, so the step after the Fire1 press decides it.
-			if (playernfo.accionado == true){
+			if (playerController.accionado == true){
 				// destinoTele is not used; the target is the destination object's position.
 				other.gameObject.transform.position = objectDestino.transform.position;
 			}
