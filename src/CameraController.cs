@@ -21,8 +21,7 @@ public class CameraController : MonoBehaviour {
 	}
 	
 	void LateUpdate() {
-		PlayerController playerController = player.GetComponent<PlayerController>();
 		// Added in LateUpdate so it runs after this frame's movement.
-		transform.position = playerController.gameObject.transform.position + offset;
+		transform.position = player.transform.position + offset;
 	}
 }
